@@ -90,6 +90,7 @@ public class ThatLineManager : MonoBehaviour {
      * StartGame
      * ------------------------------------------------------------------------ */
     public void StartGame(Vector3 startPosition) {
+        LineSpeed = StartLineSpeed;
         datInputHeld = false;
         futureVector = Vector3.zero;
 
