@@ -31,6 +31,7 @@ public abstract class Game
 		UnityEngine.Random.seed = seed;
 		if (prefsFile != null)
 			Player.UsePrefsFile(prefsFile);
+		output.GetStringBuilder().Clear();
 		Console.SetOut(output);
 		main = Scene.Load();
 		Play("wait 1");
@@ -44,6 +45,32 @@ public abstract class Game
 	}
 
 	protected bool Shows(string text) { return Player.drawn.Exists(d => d.Key == text); }
+
+	protected bool Said(string text) { return output.ToString().Contains(text); }
+
+	protected int Count(string text) { return output.ToString().Split(text).Length - 1; }
+
+	// from the menu to a run of the first difficulty of a mode
+	protected void StartRun(string mode = "Random")
+	{
+		Play("tap Play", "wait 0.5", "tap " + mode, "wait 0.5", "tap");
+	}
+
+	// no input until the line hits a wall, then on to the death screen
+	protected void Die()
+	{
+		for (int i = 0; i < 300 && main.PlayerIsAlive(); i++)
+			Play("wait 0.1");
+		Assert.False(main.PlayerIsAlive());
+		Play("wait 1.5");
+	}
+
+	protected string Prefs(string text)
+	{
+		string path = Path.GetTempFileName();
+		File.WriteAllText(path, text);
+		return path;
+	}
 
 	protected T Get<T>() where T : Component { return main.GetComponent<T>(); }
 }

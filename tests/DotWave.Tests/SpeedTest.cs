@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -18,8 +17,7 @@ public class SpeedTest : Game
 	[Fact]
 	public void TheSixthDifficultyRunsFasterThanTheFirst()
 	{
-		string prefs = Path.GetTempFileName();
-		File.WriteAllText(prefs, "RAND-5=30\n");
+		string prefs = Prefs("RAND-5=30\n");
 		Start(2, prefs);
 		float first = GroundCoveredInHalfASecond();
 		Start(2, prefs);
