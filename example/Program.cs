@@ -22,8 +22,8 @@ public static class Program
 			if (line.Trim().Length == 0)
 				continue;
 			Console.WriteLine("> " + line.Trim());
-			if (Command(line))
-				PrintScreen();
+			Command(line);
+			PrintScreen();
 		}
 	}
 
