@@ -297,12 +297,12 @@ namespace UnityEngine
 			{
 				if (!go.active)
 					continue;
-				Matrix4x4 m = go.transform.localToWorldMatrix;
 				foreach (Component c in go.components)
 				{
 					MeshCollider col = c as MeshCollider;
 					if (col == null || col.sharedMesh == null)
 						continue;
+					Matrix4x4 m = go.transform.localToWorldMatrix;
 					Mesh mesh = col.sharedMesh;
 					for (int i = 0; i + 2 < mesh.triangles.Length; i += 3)
 					{
