@@ -372,6 +372,8 @@ namespace UnityEngine
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap) { }
 
 		public void SetPixel(int x, int y, Color color) { }
+
+		public void Apply() { }
 	}
 
 	// placeholder sound: a clip is a name and a length

@@ -402,6 +402,7 @@ public class ThatHudManager : MonoBehaviour {
 		if (whitePixel == null) {
 			whitePixel = new Texture2D(1,1,TextureFormat.ARGB32,false);
 			whitePixel.SetPixel(0,0,Color.white);
+			whitePixel.Apply();
 		}
 	
 		GUI.skin = guiSkin;
