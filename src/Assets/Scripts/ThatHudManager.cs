@@ -508,7 +508,7 @@ public class ThatHudManager : MonoBehaviour {
 			
 			rectModeMenuPressed = Button("<<< Menu","<<< 菜单",0.0f-height*bottomButtonWidth*modeOffset,0.0f-height*bottomButtonHeight*modeOffset,height*bottomButtonWidth,height*bottomButtonHeight);
 			
-			rectModeTutorialPressed = Button("Tutorial (*)","随机",width*0.00f-width*modeOffset,height*0.3f,width*1.0f,height*0.15f);
+			rectModeTutorialPressed = Button("Tutorial (*)","教程",width*0.00f-width*modeOffset,height*0.3f,width*1.0f,height*0.15f);
 			rectModeRandomPressed = Button("Random   (**)","随机",width*0.00f+width*modeOffset,height*0.5f,width*1.0f,height*0.15f);
 			rectModeRotationPressed = Button("Rotation (***)","旋转",width*0.00f-width*modeOffset,height*0.7f,width*1.0f,height*0.15f);
 			
