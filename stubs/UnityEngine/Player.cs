@@ -59,7 +59,7 @@ namespace UnityEngine
 			Input.held = new HashSet<KeyCode>(keys);
 
 			// the frame's input events reach OnGUI before Update
-			OnGUI();
+			OnGUI(EventType.Layout);
 
 			for (bool more = true; more; )
 			{
@@ -95,13 +95,14 @@ namespace UnityEngine
 							((AudioSource)c).Run(Time.deltaTime);
 
 			drawn.Clear();
-			OnGUI();
+			OnGUI(EventType.Repaint);
 			behaviours.RemoveAll(b => b.destroyed || b.gameObject.destroyed);
 			Time.time += Time.deltaTime;
 		}
 
-		static void OnGUI()
+		static void OnGUI(EventType type)
 		{
+			Event.current.type = type;
 			foreach (MonoBehaviour b in behaviours.ToArray())
 				if (b.started && b.isActive)
 					b.Send("OnGUI");

@@ -49,6 +49,16 @@ namespace UnityEngine
 		public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
 	}
 
+	// the pass that OnGUI is called for: the frame's input events, then the drawing
+	public enum EventType { Layout, Repaint }
+
+	public class Event
+	{
+		public static Event current = new Event();
+
+		public EventType type;
+	}
+
 	// kept in a plain key=value file that the host names, else in memory only
 	public static class PlayerPrefs
 	{

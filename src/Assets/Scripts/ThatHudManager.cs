@@ -529,10 +529,10 @@ public class ThatHudManager : MonoBehaviour {
 		
 		if (difficultyOffset < 1.0f) {
 			
-			if (Input.GetKey(KeyCode.Space) && Input.GetKeyUp(KeyCode.D)) {
+			if (Event.current.type == EventType.Repaint && Input.GetKey(KeyCode.Space) && Input.GetKeyUp(KeyCode.D)) {
 				IAP.Instance().ConsumeHeart();
 			}
-			if (Input.GetKey(KeyCode.Space) && Input.GetKeyUp(KeyCode.F)) {
+			if (Event.current.type == EventType.Repaint && Input.GetKey(KeyCode.Space) && Input.GetKeyUp(KeyCode.F)) {
 				IAP.Instance().ProduceHeart(1);
 			}
 			
