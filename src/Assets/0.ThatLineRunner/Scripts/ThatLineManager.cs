@@ -395,6 +395,9 @@ public class ThatLineManager : MonoBehaviour {
             lineVerts[currentLineIndex++] = rightLine;
             lineVerts[currentLineIndex++] = node2;
 
+            for (int i = lineHeadVerts.Length; i > 0; i--)
+                lineHeadVerts[currentLineHeadIndex++] = lineVerts[currentLineIndex - i];
+
             if (currentLineIndex >= lineVerts.Length)
                 currentLineIndex = 0;
             
