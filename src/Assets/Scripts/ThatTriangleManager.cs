@@ -119,7 +119,10 @@ public class ThatTriangleManager : MonoBehaviour
 	{
 		// used the boid particle effect to do this
 		if(zeroGameObject==null)
+		{
 			zeroGameObject=new GameObject("ZeroOutGameObject");
+			zeroGameObject.transform.localScale=Vector3.zero;
+		}
 
 		int count=activeTriangles.Count;
 
