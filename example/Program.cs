@@ -27,21 +27,26 @@ public static class Program
 		}
 	}
 
-	static float Seconds(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+	static bool Seconds(string s, out float seconds) { return float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds); }
 
 	// false where the command was not understood or NAME is not on screen
 	public static bool Command(string line)
 	{
 		string[] words = line.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+		float seconds;
 		switch (words[0])
 		{
 			case "wait":
+				if (words.Length < 2 || !Seconds(words[1], out seconds))
+					break;
 				Player.SetInput(false, centre);
-				Player.Run(Seconds(words[1]));
+				Player.Run(seconds);
 				return true;
 			case "hold":
+				if (words.Length < 2 || !Seconds(words[1], out seconds))
+					break;
 				Player.SetInput(true, centre);
-				Player.Run(Seconds(words[1]));
+				Player.Run(seconds);
 				return true;
 			case "tap":
 				Vector3 at = centre;
@@ -66,11 +71,11 @@ public static class Program
 				return true;
 			case "key":
 				List<KeyCode> keys = new List<KeyCode>();
-				float seconds = 0;
+				seconds = 0;
 				for (int i = 1; i < words.Length; i++)
 				{
 					KeyCode key;
-					if (i == words.Length - 1 && float.TryParse(words[i], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
+					if (i == words.Length - 1 && Seconds(words[i], out seconds))
 						continue;
 					if (!char.IsDigit(words[i][0]) && Enum.TryParse(words[i], true, out key))
 						keys.Add(key);
@@ -80,6 +85,8 @@ public static class Program
 						return false;
 					}
 				}
+				if (keys.Count == 0)
+					break;
 				Player.SetInput(false, centre, keys.ToArray());
 				Player.Run(seconds > 0 ? seconds : 1 / 60f);
 				keys.RemoveAt(keys.Count - 1);
