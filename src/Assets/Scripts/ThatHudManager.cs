@@ -205,7 +205,7 @@ public class ThatHudManager : MonoBehaviour {
 		GUI.DrawTexture(new Rect(x,y+h,w,bWidth),whitePixel);
 		
 		GUI.skin.label.alignment = TextAnchor.MiddleCenter;
-		GUI.skin.label.fontSize = (int)((float)h*0.66f);
+		GUI.skin.label.fontSize = (int)(h*0.66f);
 		GUI.Label(rect,IsChinese ? chinese : text);
 		
 		bool rectPressed = ThatUtil.InputPressedWithinRect(rect);
@@ -229,7 +229,7 @@ public class ThatHudManager : MonoBehaviour {
 		GUI.DrawTexture(new Rect(x,y+h,w,bWidth),whitePixel);
 		
 		GUI.skin.label.alignment = anchor;
-		GUI.skin.label.fontSize = (int)((float)h*0.66f);
+		GUI.skin.label.fontSize = (int)(h*0.66f);
 		GUI.Label(rect,IsChinese ? chinese : text);
 		
 		bool rectPressed = ThatUtil.InputPressedWithinRect(rect);
@@ -243,7 +243,7 @@ public class ThatHudManager : MonoBehaviour {
 		float bWidth = Screen.height*0.01f;
 		
 		Rect rect = new Rect(x,y,w,h);
-		GUI.skin.label.fontSize = (int)((float)h*0.66f);
+		GUI.skin.label.fontSize = (int)(h*0.66f);
 		
 		float pivot = Screen.width-w;
 		float padding = Screen.width-h-GUI.skin.label.CalcSize(new GUIContent(text)).x-h*0.2f;
@@ -265,7 +265,7 @@ public class ThatHudManager : MonoBehaviour {
 		float bWidth = Screen.height*0.01f;
 		
 		Rect rect = new Rect(x,y,w,h);
-		GUI.skin.label.fontSize = (int)((float)h*0.66f);
+		GUI.skin.label.fontSize = (int)(h*0.66f);
 		
 		float pivot = Screen.width-w;
 		float padding = Screen.width-h-GUI.skin.label.CalcSize(new GUIContent(text)).x-h*0.2f;
@@ -279,7 +279,7 @@ public class ThatHudManager : MonoBehaviour {
 		GUI.DrawTexture(new Rect(x+w-h+paddingTexture,y+paddingTexture,h-paddingTexture-paddingTexture,h-paddingTexture-paddingTexture),texture);
 		
 		GUI.skin.label.alignment = anchor;
-		GUI.skin.label.fontSize = (int)((float)h*0.66f);
+		GUI.skin.label.fontSize = (int)(h*0.66f);
 		
 		rect.x -= h+paddingFix;
 		GUI.Label(rect,IsChinese ? chinese : text);
@@ -311,7 +311,7 @@ public class ThatHudManager : MonoBehaviour {
 		float bWidth = Screen.height*0.01f;
 		
 		Rect rect = new Rect(x,y,w,h);
-		GUI.skin.label.fontSize = (int)((float)h*0.66f);
+		GUI.skin.label.fontSize = (int)(h*0.66f);
 		
 		float pivot = Screen.width-w;
 		float padding = Screen.width-h-GUI.skin.label.CalcSize(new GUIContent(text)).x-h*0.2f;
@@ -335,7 +335,7 @@ public class ThatHudManager : MonoBehaviour {
 		GUI.DrawTexture(new Rect(x+w-h+paddingTexture,y+paddingTexture,h-paddingTexture-paddingTexture,h-paddingTexture-paddingTexture),texture);
 		
 		GUI.skin.label.alignment = anchor;
-		GUI.skin.label.fontSize = (int)((float)h*0.66f);
+		GUI.skin.label.fontSize = (int)(h*0.66f);
 		
 		rect.x -= h+paddingFix;
 		GUI.Label(rect,IsChinese ? chinese : text);
@@ -362,7 +362,7 @@ public class ThatHudManager : MonoBehaviour {
 		GUI.DrawTexture(new Rect(x,y+h,w,bWidth),whitePixel);
 		
 		GUI.skin.label.alignment = TextAnchor.MiddleCenter;
-		GUI.skin.label.fontSize = (int)((float)h*0.66f);
+		GUI.skin.label.fontSize = (int)(h*0.66f);
 		GUI.Label(rect,IsChinese ? chinese : text);
 		
 		bool rectPressed = ThatUtil.InputPressedWithinRect(rect);
@@ -386,7 +386,7 @@ public class ThatHudManager : MonoBehaviour {
 		GUI.DrawTexture(new Rect(x,y+h,w,bWidth),whitePixel);
 		
 		GUI.skin.label.alignment = TextAnchor.MiddleCenter;
-		GUI.skin.label.fontSize = (int)((float)h*0.66f);
+		GUI.skin.label.fontSize = (int)(h*0.66f);
 		GUI.Label(rect,IsChinese ? chinese : text);
 		
 		bool rectPressed = ThatUtil.InputPressedWithinRect(rect);
@@ -601,7 +601,7 @@ public class ThatHudManager : MonoBehaviour {
 			string str = (IsChinese ? "最好成绩: " : "Best: ") + FormatTimeLeft(tempTime) + FormatTimeRight(tempTime);
 			string str2 = string.Empty + FormatTimeLeft(thatDataManager.currentTime) + FormatTimeRight(thatDataManager.currentTime);
 			
-			GUI.skin.label.fontSize = (int)((float)h*0.28f);
+			GUI.skin.label.fontSize = (int)(h*0.28f);
 			
 			GUI.skin.label.alignment = TextAnchor.MiddleLeft;
 			GUI.Label(new Rect(x+width*0.07f,y+h*-0.05f,width,h*0.45f),str);
@@ -618,9 +618,9 @@ public class ThatHudManager : MonoBehaviour {
 			}
 			
 			if (thatDataManager.NewHighScore()) {
-				GUI.skin.label.fontSize = (int)((float)h*0.32f);
+				GUI.skin.label.fontSize = (int)(h*0.32f);
 			} else {
-				GUI.skin.label.fontSize = (int)((float)h*0.36f);
+				GUI.skin.label.fontSize = (int)(h*0.36f);
 			}
 			GUI.skin.label.alignment = TextAnchor.MiddleLeft;
 			
@@ -630,7 +630,7 @@ public class ThatHudManager : MonoBehaviour {
 				GUI.Label(new Rect(x+width*0.07f,y+h*0.2f,width*2.0f,h*0.65f),str2);
 			}
 			
-			GUI.skin.label.fontSize = (int)((float)h*0.18f);
+			GUI.skin.label.fontSize = (int)(h*0.18f);
 			GUI.skin.label.alignment = TextAnchor.MiddleLeft;
 			
 			if (IAP.Instance().GetHeartCount() == 0) {
@@ -670,7 +670,7 @@ public class ThatHudManager : MonoBehaviour {
 			Rect rectScoreTotal = new Rect(width-dist+distFix,0,dist,tempBWidth);
 			Rect rectScoreTotali = rectScoreTotal;
 			
-			GUI.skin.label.fontSize = (int)((float)rectScoreTotal.height*0.62f);
+			GUI.skin.label.fontSize = (int)(rectScoreTotal.height*0.62f);
 			
 			string numbers = FormatTimeLeft(thatDataManager.currentTime);
 			string numbers2 = FormatTimeRight(thatDataManager.currentTime);
@@ -726,11 +726,11 @@ public class ThatHudManager : MonoBehaviour {
 		GUI.skin.label.fontSize = originalFontSize;
 		
 		
-		if ((float)ThatMainGame.fFullScreenAlpha > 0.0f) {
+		if (ThatMainGame.fFullScreenAlpha > 0.0f) {
 			Color fade = Color.black;
-			fade.a = (float)ThatMainGame.fFullScreenAlpha;
+			fade.a = ThatMainGame.fFullScreenAlpha;
 			GUI.color = fade;
-			GUI.DrawTexture(new Rect(0,0,(float)Screen.width,(float)Screen.height),whitePixel);
+			GUI.DrawTexture(new Rect(0,0,Screen.width,Screen.height),whitePixel);
 			
 			GUI.color = Color.white;
 		}
@@ -804,7 +804,7 @@ public class ThatHudManager : MonoBehaviour {
 		
 		GUI.color = c;
 		GUI.skin.label.alignment = TextAnchor.MiddleCenter;
-		GUI.skin.label.fontSize = (int)((float)Screen.height*0.15f);
+		GUI.skin.label.fontSize = (int)(Screen.height*0.15f);
 		GUI.Label(new Rect(0.0f,0.0f,Screen.width+0.0f,Screen.height+0.0f),str);
 	}
 
@@ -817,7 +817,7 @@ public class ThatHudManager : MonoBehaviour {
 		
 		GUI.skin.label.alignment = TextAnchor.MiddleCenter;
 		
-		GUI.skin.label.fontSize = (int)((float)Screen.height*0.1f);
+		GUI.skin.label.fontSize = (int)(Screen.height*0.1f);
 		GUI.Label(new Rect(0.0f,height*0.1f,Screen.width+0.0f,height*1.1f),str);
 	}
 

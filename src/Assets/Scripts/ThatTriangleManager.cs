@@ -320,7 +320,7 @@ public class ThatTriangleManager : MonoBehaviour
 			// 4 behind and 4 ahead for current line, so 9 total
 			for (int i = -ExtendRows; i <= ExtendRows; i++)
 			{
-				Vector3 iVector=sqrt3over2*(float)i;
+				Vector3 iVector=sqrt3over2*i;
 				Vector3 newPlacement=currentPlacement+iVector;
 
 				GameObject go=GrabFreeTriangle(tmpFlip);

@@ -71,7 +71,7 @@ public class ThatTriangleParticle : MonoBehaviour {
 			// little shower
 			float scale=Random.Range(0.2f,0.5f);
 			boid[i].transform.position=explodePosition;
-			boid[i].transform.rotation=Quaternion.Euler(0,0,(float)Random.Range(0,360));
+			boid[i].transform.rotation=Quaternion.Euler(0,0,Random.Range(0,360));
 			boid[i].transform.localScale=Vector3.one*scale;
 			// linger
 			if(i<size*0.7f)
@@ -98,7 +98,7 @@ public class ThatTriangleParticle : MonoBehaviour {
 				// big shower
 				float scale=Random.Range(0.2f,0.5f);
 				boid[i].transform.position=explodePosition;
-				boid[i].transform.rotation=Quaternion.Euler(0,0,(float)Random.Range(0,360));
+				boid[i].transform.rotation=Quaternion.Euler(0,0,Random.Range(0,360));
 				boid[i].transform.localScale=Vector3.one*scale;
 
 				float theta=Random.Range(0.0f,31.415f);
@@ -114,7 +114,7 @@ public class ThatTriangleParticle : MonoBehaviour {
 				// green horn
 				float scale=Random.Range(0.2f,0.5f);
 				boid[i].transform.position=explodePosition;
-				boid[i].transform.rotation=Quaternion.Euler(0,0,(float)Random.Range(0,360));
+				boid[i].transform.rotation=Quaternion.Euler(0,0,Random.Range(0,360));
 				boid[i].transform.localScale=Vector3.one*scale;
 
 				float theta=Random.Range(0.0f,31.415f);
@@ -130,7 +130,7 @@ public class ThatTriangleParticle : MonoBehaviour {
 				// revolve
 				float scale=Random.Range(0.2f,0.5f);
 				boid[i].transform.position=explodePosition;
-				boid[i].transform.rotation=Quaternion.Euler(0,0,(float)Random.Range(0,360));
+				boid[i].transform.rotation=Quaternion.Euler(0,0,Random.Range(0,360));
 				boid[i].transform.localScale=Vector3.one*scale;
 
 				if(i<size*0.25f)
