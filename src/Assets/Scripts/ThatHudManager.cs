@@ -208,9 +208,7 @@ public class ThatHudManager : MonoBehaviour {
 		GUI.skin.label.fontSize = (int)(h*0.66f);
 		GUI.Label(rect,IsChinese ? chinese : text);
 		
-		bool rectPressed = ThatUtil.InputPressedWithinRect(rect);
-		
-		return rectPressed;
+		return ThatUtil.InputPressedWithinRect(rect);
 	}
 	
 	bool Button(string text, string chinese,float x,float y,float w,float h, TextAnchor anchor) {
@@ -232,9 +230,7 @@ public class ThatHudManager : MonoBehaviour {
 		GUI.skin.label.fontSize = (int)(h*0.66f);
 		GUI.Label(rect,IsChinese ? chinese : text);
 		
-		bool rectPressed = ThatUtil.InputPressedWithinRect(rect);
-		
-		return rectPressed;
+		return ThatUtil.InputPressedWithinRect(rect);
 	}
 
 	bool Button_Image_MUSIC(string text, string chinese,float x,float y,float w,float h, TextAnchor anchor, Texture2D texture, Color highLightColor) {
@@ -256,9 +252,7 @@ public class ThatHudManager : MonoBehaviour {
 		float paddingTexture = 0.104f*h;
 		GUI.DrawTexture(new Rect(x+w-h+paddingTexture,y+paddingTexture,h-paddingTexture-paddingTexture,h-paddingTexture-paddingTexture),texture);
 		
-		bool rectPressed = ThatUtil.InputPressedWithinRect(rect);
-		
-		return rectPressed;
+		return ThatUtil.InputPressedWithinRect(rect);
 	}
 	
 	bool Button_Image_Sound(string text, string chinese,float x,float y,float w,float h, TextAnchor anchor, Texture2D texture, Color highLightColor) {
@@ -285,9 +279,7 @@ public class ThatHudManager : MonoBehaviour {
 		GUI.Label(rect,IsChinese ? chinese : text);
 		rect.x += h+paddingFix;
 		
-		bool rectPressed = ThatUtil.InputPressedWithinRect(rect);
-		
-		return rectPressed;
+		return ThatUtil.InputPressedWithinRect(rect);
 	}
 	
 
@@ -302,9 +294,7 @@ public class ThatHudManager : MonoBehaviour {
 		
 		GUI.DrawTexture(rect,cameraTexture);
 		
-		bool rectPressed = ThatUtil.InputPressedWithinRect(rect);
-		
-		return rectPressed;
+		return ThatUtil.InputPressedWithinRect(rect);
 	}
 
 	bool Button_Image(string text, string chinese,float x,float y,float w,float h, TextAnchor anchor, Texture2D texture, Color highLightColor) {
@@ -341,9 +331,7 @@ public class ThatHudManager : MonoBehaviour {
 		GUI.Label(rect,IsChinese ? chinese : text);
 		rect.x += h+paddingFix;
 		
-		bool rectPressed = ThatUtil.InputPressedWithinRect(rect);
-		
-		return rectPressed;
+		return ThatUtil.InputPressedWithinRect(rect);
 	}
 
 	bool Button(string text, string chinese, float x,float y,float w,float h,Color textColor, Color backColor) {
@@ -365,9 +353,7 @@ public class ThatHudManager : MonoBehaviour {
 		GUI.skin.label.fontSize = (int)(h*0.66f);
 		GUI.Label(rect,IsChinese ? chinese : text);
 		
-		bool rectPressed = ThatUtil.InputPressedWithinRect(rect);
-		
-		return rectPressed;
+		return ThatUtil.InputPressedWithinRect(rect);
 	}
 	
 	bool Button(string text, string chinese, float x,float y,float w,float h,Color textColor, Color backColor, float bPercentage) {
@@ -389,9 +375,7 @@ public class ThatHudManager : MonoBehaviour {
 		GUI.skin.label.fontSize = (int)(h*0.66f);
 		GUI.Label(rect,IsChinese ? chinese : text);
 		
-		bool rectPressed = ThatUtil.InputPressedWithinRect(rect);
-		
-		return rectPressed;
+		return ThatUtil.InputPressedWithinRect(rect);
 	}
 
 

@@ -161,8 +161,7 @@ public class ThatLineManager : MonoBehaviour {
      * GetFuturePosition
      * ------------------------------------------------------------------------ */
     public Vector3 GetFuturePosition(float percentage) {
-        Vector3 futurePosition = currentPosition + (futureVector * percentage);
-        return futurePosition;
+        return currentPosition + (futureVector * percentage);
     }
 
     /* ------------------------------------------------------------------------

@@ -135,7 +135,6 @@ public class ThatTriangleManager : MonoBehaviour
 		}
 
 		int activeCount=0;
-		activeCount=0;
 		for(;activeCount<count;activeCount++)
 		{
 			combined[activeCount].mesh=activeTriangles[activeCount].gameObject.GetComponent<MeshFilter>().sharedMesh;
