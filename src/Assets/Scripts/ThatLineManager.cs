@@ -212,7 +212,7 @@ public class ThatLineManager : MonoBehaviour {
     void UpdateLineVertexs() {
         isDash = ThatDataManager.IsDashLine;
 
-        float dr = 0.0174532925f;
+        float dr = Mathf.Deg2Rad;
         float turnRadius = 0.15f;
         float turnAngle = 20.0f;
 
