@@ -14,7 +14,7 @@ public class ThatCameraInfo : MonoBehaviour {
 
 	public GameObject renderCamera;
 	public ThatDataManager thatDataManager;
-	public ThatHudManager thatScoreManager;
+	public ThatHudManager thatHudManager;
 	public ThatSoundManager thatSoundManager;
 
 	// set per mode and difficulty by ThatMainGame.SetGameStats

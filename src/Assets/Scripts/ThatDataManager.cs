@@ -200,8 +200,8 @@ public class ThatDataManager : MonoBehaviour {
     {
         if (currentDifficulty >= 3)
         {
-            int lastMode = currentDifficulty - 1;
-            if (PlayerPrefs.GetFloat("" + modesNameSaveAlias[currentMode] + modeDifficultyNameSaveAlias[lastMode], 0.0f) >= 30.0f)
+            int previousDifficulty = currentDifficulty - 1;
+            if (PlayerPrefs.GetFloat("" + modesNameSaveAlias[currentMode] + modeDifficultyNameSaveAlias[previousDifficulty], 0.0f) >= 30.0f)
             {
                 isUnlocked = true;
             }

@@ -763,13 +763,13 @@ public class ThatHudManager : MonoBehaviour {
 			Vector2 size = GUI.skin.label.CalcSize(new GUIContent("..."));
 			
 			string str = string.Empty;
-			float divBy15 = (timeSince%1.0f);
+			float dotsPhase = (timeSince%1.0f);
 			
-			if (divBy15 < 0.25f) {
+			if (dotsPhase < 0.25f) {
 				str = string.Empty;
-			} else if (divBy15 < 0.5f) {
+			} else if (dotsPhase < 0.5f) {
 				str = ".";
-			} else if (divBy15 < 0.75f) {
+			} else if (dotsPhase < 0.75f) {
 				str = "..";
 			} else {
 				str = "...";

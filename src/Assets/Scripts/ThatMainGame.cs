@@ -142,7 +142,7 @@ public class ThatMainGame : MonoBehaviour
 		// I hate OOP for game development :/
 		thatHudManager.thatMainGame = this;
 		thatCameraInfo.thatDataManager = thatDataManager;
-        thatCameraInfo.thatScoreManager = thatHudManager;
+        thatCameraInfo.thatHudManager = thatHudManager;
 		thatCameraInfo.thatSoundManager = thatSoundManager;
         thatHudManager.thatDataManager = thatDataManager;
 		thatDataManager.thatSoundManager = thatSoundManager;

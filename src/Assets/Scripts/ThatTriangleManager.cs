@@ -157,22 +157,22 @@ public class ThatTriangleManager : MonoBehaviour
 		currentLinePosition=_currentLinePosition;
 	}
 
-	public void FreeTriangle(TriangleAnimation _TestTriangle)
+	public void FreeTriangle(TriangleAnimation _triangle)
 	{
-		GameObject go=_TestTriangle.gameObject;
+		GameObject go=_triangle.gameObject;
 		go.transform.position=storedPosition;
-		activeTriangles.Remove(_TestTriangle);
+		activeTriangles.Remove(_triangle);
 
 		MeshCollider col=go.GetComponent<MeshCollider>();
 		if(col!=null)
 			Destroy(col);
 		if(go.name.Contains("Top"))
 		{
-			triangleTopPool.Add(_TestTriangle);
+			triangleTopPool.Add(_triangle);
 		}
 		else if (go.name.Contains("Bot"))
 		{
-			triangleBotPool.Add(_TestTriangle);
+			triangleBotPool.Add(_triangle);
 		}
 	}
 
